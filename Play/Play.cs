@@ -46,17 +46,18 @@ public static class Play
                 case "move":
                 case "up":
                     Engine.Pointer(Num(w[1]), Num(w[2]), w[0] == "down" || w[0] == "move" && Input.GetMouseButton(0));
-                    break;
+                    Engine.Frame();
+                    return;
                 case "tap":
                     if (Engine.Send(At(string.Join(" ", w[1..^1])), w[^1]) == 0)
                         Console.WriteLine("nothing there has " + w[^1]);
-                    break;
+                    return;
                 case "push":
                     At(string.Join(" ", w[1..^2])).transform.position += new Vector3(Num(w[^2]), Num(w[^1]), 0);
-                    break;
+                    return;
                 case "hit":
                     Engine.Collide(At(w[1]), At(w[2]));
-                    break;
+                    return;
                 case "show":
                     foreach (GameObject g in w.Length > 1 ? new[] { At(string.Join(" ", w[1..])) } : Engine.Roots.ToArray())
                         Show(g, "");
@@ -65,7 +66,6 @@ public static class Play
                     Console.WriteLine("unknown command: " + line);
                     return;
             }
-            Engine.Frame();
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
         {

@@ -86,7 +86,7 @@ public class GameTests
         Assert.Equal((0, 0), (Data.Music, Data.Voice));
         Assert.Equal("home/btn-yinyue2", SpriteOf("MainScene/Panel/Music"));
         Assert.EndsWith("[sound] stop sound/bgm", output.ToString().Trim());
-        Run("tap MainScene startGame", "wait 0.1", "tap GameUi pauseGame");
+        Run("tap MainScene startGame", "wait 0.1", "tap GameUi pauseGame", "wait 0.1");
         Assert.DoesNotContain("btn_click", output.ToString().Split("stop sound/bgm")[1]);
         Assert.Equal("pauseui/btn-yinyue2", SpriteOf("GameUi/PausePanel(Clone)/bg/music"));
         Run("tap GameUi/PausePanel(Clone) switchMusic");
@@ -347,6 +347,8 @@ public class GameTests
         StartLevel(1);
         Run("tap " + L2 + "cat catClick");
         Assert.Contains("[sound] sound/cat2", output.ToString());
+        Assert.Equal("white_Click_02", Get<SkeletonAnimation>(L2 + "cat/Cat_White_Ani(Clone)/ani_01").state.animation);
+        Run("wait 0.1");
         Assert.Equal("white_Idle_01", Get<SkeletonAnimation>(L2 + "cat/Cat_White_Ani(Clone)/ani_01").state.animation);
     }
 
@@ -388,15 +390,15 @@ public class GameTests
         string[] Ads() => output.ToString().Split('\n').Where(l => l.Contains("showInterstitialAd(")).Select(l => l.Trim()[^2..^1]).ToArray();
         Run("wait 3.1");
         for (int i = 0; i < 2; i++)
-            Run("tap MainScene startGame", "tap GameUi pauseGame", "tap GameUi/PausePanel(Clone) gotoHome", "wait 0.1");
+            Run("tap MainScene startGame", "wait 0.1", "tap GameUi pauseGame", "tap GameUi/PausePanel(Clone) gotoHome", "wait 0.1");
         Assert.Equal(new[] { "6" }, Ads());
-        Run("tap MainScene startGame");
+        Run("tap MainScene startGame", "wait 0.1");
         for (int i = 0; i < 3; i++)
             Run("tap GameUi pauseGame", "tap GameUi/PausePanel(Clone) gotoLevelScene", "wait 0.1",
-                "tap " + Chapters + "chapter1/Scroll View/LevelItem(Clone) itemClick");
+                "tap " + Chapters + "chapter1/Scroll View/LevelItem(Clone) itemClick", "wait 0.1");
         Assert.Equal(new[] { "6", "5" }, Ads());
         for (int i = 0; i < 3; i++)
-            Run("tap GameUi restartGame");
+            Run("tap GameUi restartGame", "wait 0.1");
         Assert.Equal(new[] { "6", "5", "4" }, Ads());
         Assert.Equal((0, 0, 0), (Data.enterMainCount, Data.enterLevelCount, Data.restartCount));
     }
