@@ -265,7 +265,7 @@ public static class Play
 
     /// <summary>The tutorial: a box, a hand that follows path, an arrow and a text; with second,
     /// a hidden guide2 whose hand shows the stroke around the first rope's hook.</summary>
-    static GameObject Guide(GameObject level, bool second, params Vector3[] path)
+    static void Guide(GameObject level, bool second, params Vector3[] path)
     {
         GameObject guide = Obj(Tags.guide, level, "guide", 360, 900, new GameGuide());
         GuideParts(guide, path);
@@ -273,7 +273,6 @@ public static class Play
             foreach (GameObject part in Engine.Children(GuideParts(Obj(null, guide, "guide2", 0, 0),
                 new Vector3(-40, 210, 0), new Vector3(40, 210, 0), new Vector3(40, 290, 0), new Vector3(-40, 290, 0))))
                 part.SetActive(false);
-        return guide;
     }
 
     static GameObject GuideParts(GameObject guide, params Vector3[] path)

@@ -10,16 +10,17 @@ public class Util {
 	/// The centroid of the polygon's area, not the mean of its corners.
 	/// </summary>
 	public static Vector2 Centroid(List<Vector2> points){
-		float x = 0, y = 0;
+		float x = 0, y = 0, sum = 0;
 		for (int i = 0; i < points.Count; i++) {
 			Vector2 a = points[i];
 			Vector2 b = points[(i + 1) % points.Count];
 			float cross = a.x * b.y - b.x * a.y;
+			sum += cross;
 			x += (a.x + b.x) * cross;
 			y += (a.y + b.y) * cross;
 		}
-		float area = Area (points);
-		return new Vector2 (x / (6 * area), y / (6 * area));
+		// sum is twice the signed area, so 6 * area is 3 * sum.
+		return new Vector2 (x / (3 * sum), y / (3 * sum));
 	}
 
 	/// <summary>

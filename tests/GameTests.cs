@@ -110,7 +110,7 @@ public class GameTests
     public void StartGame_OpensTheCurrentLevel()
     {
         StartLevel(4);
-        Assert.NotNull(GameObject.Find(L1.Replace("1", "5") + "cat"));
+        Assert.NotNull(GameObject.Find("GameLayer/GameLevel5(Clone)/cat"));
         Assert.Equal("关卡：5", TextOf("GameUi/level"));
     }
 
