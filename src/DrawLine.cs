@@ -38,10 +38,10 @@ public class DrawLine : MonoBehaviour {
 	public void needWarning(bool flag){
 		if (flag) {
 			setColor (Color.red);
+			drawPolygon.setNeedWarning (true);
 		} else {
 			setColor (Color.white);
 		}
-		drawPolygon.setNeedWarning (flag);
 	}
 
 	private void setColor(Color color){

@@ -232,6 +232,9 @@ public class GameTests
     public void AStrokeWhoseClosingEdgeCrossesIt_IsTrimmedBack_OrRefusedWithTheWarning()
     {
         StartLevel(0);
+        Run("down 300 400", "move 400 400", "move 400 500", "move 300 500", "move 350 350", "up 350 350");
+        Assert.Null(Shape);
+        Assert.Equal("0/1", TextOf("GameUi/drawtimes"));
         int[] hook = { 300, 600, 300, 650, 400, 650, 400, 550, 200, 550, 200, 700 };
         Stroke(hook.Concat(new[] { 350, 700 }).ToArray());
         Assert.NotNull(Shape);
