@@ -121,7 +121,7 @@ public class Cat : MonoBehaviour {
 		if (isWhiteCat) {
 			Sound.Instance.PlayEffect ("cat2");
 			skeletonAnimation.AnimationState.SetAnimation (0, "white_Click_02", false);
-			// When the click animation ends, the cat returns to idle.
+			// When the click animation ends, the cat returns to idle and the handler is removed.
 			skeletonAnimation.AnimationState.Complete += new Spine.AnimationState.CompleteDelegate (click_Complete);
 		} else {
 			Sound.Instance.PlayEffect ("cat1");
@@ -132,6 +132,7 @@ public class Cat : MonoBehaviour {
 
 
 	private void click_Complete(Spine.AnimationState state, int trackIndex, int loopCount) {
+		state.Complete -= click_Complete;
 		catIdle ();
 	}
 

@@ -111,10 +111,10 @@ public class DrawPolygon : MonoBehaviour
 	//返回一步顶点线条
 	public void backVertics(List<Vector2> vertices){
 		// Up to five steps back, so at most 25 points are trimmed before the shape is given up and
-		// the warning stays on.
-		for(int i = 0 ; i < 5 ; i ++){
+		// the warning stays on. The shape is also given up once fewer than five points are left.
+		for(int i = 0 ; i < 5 && vertices.Count >= 5 ; i ++){
 			// Each step trims five points at once, four dropped and the fifth used as the new end
-			// to test. A list with fewer than five points left throws here.
+			// to test.
 			vertices.RemoveAt(vertices.Count-1);
 			vertices.RemoveAt(vertices.Count-1);
 			vertices.RemoveAt(vertices.Count-1);
@@ -206,9 +206,9 @@ public class DrawPolygon : MonoBehaviour
 		}
 		float depth = Camera.main.WorldToScreenPoint(this.gameObject.transform.position).z;
 		pos = new Vector3(pos.x, pos.y, 10);
-		// The self-crossing test only starts once four vertices exist, since fewer cannot form a
-		// crossing.
-		if(_vertices.Count > 3){
+		// The self-crossing test starts once three vertices exist, since the fourth vertex's segment
+		// is the first that can cross an earlier one.
+		if(_vertices.Count > 2){
 			bool isIntersectPointFlag = isIntersectPoint(pos, _vertices);
 			if(isIntersectPointFlag){
 				GameObject.Find("DrawLine").GetComponent<DrawLine>().willWarning();

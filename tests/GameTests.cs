@@ -235,6 +235,8 @@ public class GameTests
         Run("down 300 400", "move 400 400", "move 400 500", "move 300 500", "move 350 350", "up 350 350");
         Assert.Null(Shape);
         Assert.Equal("0/1", TextOf("GameUi/drawtimes"));
+        Run("down 300 400", "move 400 400", "move 400 500", "move 500 450", "up 500 450");
+        Assert.Equal((0, Color.red), (Get<LineRenderer>("DrawLine").positionCount, Get<LineRenderer>("DrawLine").startColor));
         int[] hook = { 300, 600, 300, 650, 400, 650, 400, 550, 200, 550, 200, 700 };
         Stroke(hook.Concat(new[] { 350, 700 }).ToArray());
         Assert.NotNull(Shape);
