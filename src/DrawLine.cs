@@ -37,10 +37,9 @@ public class DrawLine : MonoBehaviour {
 
 	public void needWarning(bool flag){
 		if (flag) {
-			setColor (Color.red);
-			drawPolygon.setNeedWarning (true);
+			willWarning ();
 		} else {
-			setColor (Color.white);
+			cancelWillWarning ();
 		}
 	}
 
