@@ -57,7 +57,6 @@ public class DrawPolygon : MonoBehaviour
 			}
 			else if(moveMode) {
 				current = new Vector2(screenPos.x, screenPos.y);
-				float distance = Vector2.Distance(current, last);
 				// While drawing, a vertex is added only after the pointer moves more than 5
 				// pixels, which keeps vertices sparse.
 				if(Vector2.Distance(current, last) > 5f){
@@ -67,7 +66,6 @@ public class DrawPolygon : MonoBehaviour
 			}
 			else {
 				current = new Vector2(screenPos.x, screenPos.y);
-				float distance = Vector2.Distance(current, last);
 				// The pointer must stay within 5 pixels over more than 20 frames in a row to count
 				// as a long press. Because last follows the pointer, a slow drift still counts.
 				if(Vector2.Distance(current, last) < 5f){
@@ -180,7 +178,7 @@ public class DrawPolygon : MonoBehaviour
 		}
 		if(GameObject.FindWithTag("cat") != null){
 			GameObject cat = GameObject.FindWithTag("cat");
-			RectTransform rect = cat.transform.transform.Find("clickImage").GetComponent<RectTransform>();
+			RectTransform rect = cat.transform.Find("clickImage").GetComponent<RectTransform>();
 			bool containsMousePos = RectTransformUtility.RectangleContainsScreenPoint(rect, pos, Camera.main);
 			if(containsMousePos){
 				GameObject.Find("DrawLine").GetComponent<DrawLine>().willWarning();
@@ -204,7 +202,6 @@ public class DrawPolygon : MonoBehaviour
 				}
 			}
 		}
-		float depth = Camera.main.WorldToScreenPoint(this.gameObject.transform.position).z;
 		pos = new Vector3(pos.x, pos.y, 10);
 		// The self-crossing test starts once three vertices exist, since the fourth vertex's segment
 		// is the first that can cross an earlier one.
@@ -231,8 +228,6 @@ public class DrawPolygon : MonoBehaviour
 	}
 
 	public void addBall(Vector2 pos){
-		float depth = Camera.main.WorldToScreenPoint(this.gameObject.transform.position).z;
-		Vector3 realPos = Camera.main.ScreenToViewportPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, depth));
 		Vector3 pos2 = new Vector3(pos.x, pos.y, 10f);
 		Transform parent = GameObject.Find("GameBall").transform;
 		ball = Instantiate(ballPrefab, pos2, Quaternion.identity, parent);
@@ -245,9 +240,6 @@ public class DrawPolygon : MonoBehaviour
 	}
 
 	public void updateBall(Vector2 pos){
-		float depth = Camera.main.WorldToScreenPoint(this.gameObject.transform.position).z;
-		Vector3 realPos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, depth));
-		Vector3 pos2 = new Vector3(realPos.x, realPos.y, realPos.z);
 		ball.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(pos.x, pos.y, 10f));
 		if(!ballCanProduce(pos)){
 			ball.GetComponent<UnityEngine.UI.Image>().color = Color.red;
@@ -357,7 +349,7 @@ public class DrawPolygon : MonoBehaviour
 		}
 		if(GameObject.FindWithTag("cat") != null){
 			GameObject cat = GameObject.FindWithTag("cat");
-			RectTransform rect = cat.transform.transform.Find("clickImage").GetComponent<RectTransform>();
+			RectTransform rect = cat.transform.Find("clickImage").GetComponent<RectTransform>();
 			bool containsMousePos = isRectContainsBall(rect, pos);
 			if(containsMousePos){
 				return false;
@@ -387,7 +379,7 @@ public class DrawPolygon : MonoBehaviour
 		Vector2[] ps = new Vector2[9];
 		ps[0] = pos;
 		for(int i = 0 ; i < 8; i ++){
-			ps[i+1] = pos + new Vector2(Mathf.Cos((float)i*45*Mathf.Deg2Rad)*ballRect.width/2, Mathf.Sin((float)i*45f*Mathf.Deg2Rad)*ballRect.width/2);	
+			ps[i+1] = pos + new Vector2(Mathf.Cos(i*45*Mathf.Deg2Rad)*ballRect.width/2, Mathf.Sin(i*45f*Mathf.Deg2Rad)*ballRect.width/2);	
 		}
 		foreach(Vector2 vec in ps){
 			bool containsMousePos = RectTransformUtility.RectangleContainsScreenPoint(rect, vec, Camera.main);
@@ -418,7 +410,7 @@ public class DrawPolygon : MonoBehaviour
 			Vector2[] vertices = _vertices.Select(v => v - center).ToArray();
 			LineRenderer lineRenderer = polygon.GetComponent<LineRenderer>();
 			lineRenderer.positionCount = _vertices.Count;
-			Vector3[] positions = Util.ToVector3(vertices.ToArray());
+			Vector3[] positions = Util.ToVector3(vertices);
 			for(int i = 0 ; i < positions.Length; i ++){
 				// z of -1 places the outline in front of the filled mesh.
 				positions[i].z = -1;
@@ -545,7 +537,7 @@ public class DrawPolygon : MonoBehaviour
 		// over the last stroke is caught.
 		for(int i = vectors.Count - 2; i > 0 ; i --){
 			flag = LineIntersectLine(point, vectors[vectors.Count-1], vectors[i], vectors[i-1]);
-			if(flag == true){
+			if(flag){
 				break;
 			}
 		}
@@ -559,7 +551,7 @@ public class DrawPolygon : MonoBehaviour
 			// segments touching the first vertex are skipped, since they share its end point and
 			// would always count as crossing.
 			flag = LineIntersectLine(point, vectors[0], vectors[i], vectors[i-1]);
-			if(flag == true){
+			if(flag){
 				break;
 			}
 		}
