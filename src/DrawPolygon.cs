@@ -93,10 +93,9 @@ public class DrawPolygon : MonoBehaviour
 			}
 			candraw = false;
 			// A release whose closing edge, from this point back to the first vertex, crosses the
-			// stroke is trimmed back by backVertics rather than built as drawn.
-			bool lastPos = isLastIntersectPoint(screenPos, _vertices);
-			if(lastPos){
-				backVertics(_vertices);
+			// stroke is trimmed back by backVertices rather than built as drawn.
+			if(isLastIntersectPoint(screenPos, _vertices)){
+				backVertices(_vertices);
 			}else{
 				GameObject.Find("DrawLine").GetComponent<DrawLine>().needWarning(false);
 				generatePolygon(_vertices);	
@@ -107,7 +106,7 @@ public class DrawPolygon : MonoBehaviour
 	}
 
 	//返回一步顶点线条
-	public void backVertics(List<Vector2> vertices){
+	public void backVertices(List<Vector2> vertices){
 		// Up to five steps back, so at most 25 points are trimmed before the shape is given up and
 		// the warning stays on. The shape is also given up once fewer than five points are left.
 		for(int i = 0 ; i < 5 && vertices.Count >= 5 ; i ++){
@@ -119,8 +118,7 @@ public class DrawPolygon : MonoBehaviour
 			vertices.RemoveAt(vertices.Count-1);
 			Vector2 pos = vertices[vertices.Count-1];
 			vertices.RemoveAt(vertices.Count-1);
-			bool lastPos = isLastIntersectPoint(pos, vertices);
-			if(!lastPos){
+			if(!isLastIntersectPoint(pos, vertices)){
 				GameObject.Find("DrawLine").GetComponent<DrawLine>().needWarning(false);
 				generatePolygon(vertices);
 				return;	
@@ -397,19 +395,19 @@ public class DrawPolygon : MonoBehaviour
 		}
 		// Duplicates are removed before the count check, so a stroke of repeated points yields no
 		// body. Fewer than three distinct vertices create nothing and do not call updateDrawStar.
-		List<Vector2> _vertices = vs.Distinct(new Vector2Compare()).ToList();
-		if(_vertices.Count >=3 ){
+		List<Vector2> screenVertices = vs.Distinct(new Vector2Compare()).ToList();
+		if(screenVertices.Count >=3 ){
 			GameObject.Find("GameLayer").GetComponent<GameController>().updateDrawStar();
 			GameObject polygon = Instantiate(polygonPrefab, Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f)), Quaternion.identity, transform);
 			MeshMask mask = polygon.GetComponent<MeshMask>();
-			mask.generatePolygon(_vertices);
-			Vector2 center = Util.Centroid(_vertices);
+			mask.generatePolygon(screenVertices);
+			Vector2 center = Util.Centroid(screenVertices);
 			// LineRenderer points are relative to the centroid, so the outline sits around the
 			// polygon's own origin. For example, vertices (0,0), (10,0), (0,10) give a centroid
 			// near (3.3,3.3) and a first point of (-3.3,-3.3).
-			Vector2[] vertices = _vertices.Select(v => v - center).ToArray();
+			Vector2[] vertices = screenVertices.Select(v => v - center).ToArray();
 			LineRenderer lineRenderer = polygon.GetComponent<LineRenderer>();
-			lineRenderer.positionCount = _vertices.Count;
+			lineRenderer.positionCount = screenVertices.Count;
 			Vector3[] positions = Util.ToVector3(vertices);
 			for(int i = 0 ; i < positions.Length; i ++){
 				// z of -1 places the outline in front of the filled mesh.
@@ -420,9 +418,9 @@ public class DrawPolygon : MonoBehaviour
 				GameObject[] anchors = GameObject.FindGameObjectsWithTag("fixed_anchor");
 				for(int i = 0 ; i < anchors.Length; i ++){
 					Vector3 fixedAnchorPos = Camera.main.WorldToScreenPoint(anchors[i].transform.position);
-					// Anchors are tested in screen space, since _vertices holds screen-pixel
+					// Anchors are tested in screen space, since screenVertices holds screen-pixel
 					// coordinates.
-					bool flag = IsPointInPolygon(fixedAnchorPos, _vertices.ToArray());
+					bool flag = IsPointInPolygon(fixedAnchorPos, screenVertices.ToArray());
 					if(flag){
 						HingeJoint2D joint = polygon.AddComponent<HingeJoint2D>();
 						joint.connectedBody = anchors[i].GetComponent<Rigidbody2D>();
@@ -440,7 +438,7 @@ public class DrawPolygon : MonoBehaviour
 				GameObject[] rockets = GameObject.FindGameObjectsWithTag("rocket");
 				for(int i = 0 ; i < rockets.Length; i ++){
 					Vector3 pos = Camera.main.WorldToScreenPoint(rockets[i].transform.position);
-					bool flag = isHookInPolygon(rockets[i], _vertices.ToArray());
+					bool flag = isHookInPolygon(rockets[i], screenVertices.ToArray());
 					if(flag){
 						HingeJoint2D joint = polygon.AddComponent<HingeJoint2D>();
 						joint.connectedBody = rockets[i].GetComponent<Rigidbody2D>();
@@ -462,7 +460,7 @@ public class DrawPolygon : MonoBehaviour
 				for(int i = 0 ; i < hooks.Length; i ++){
 					hooks[i].GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
 					Vector3 pos = Camera.main.WorldToScreenPoint(hooks[i].transform.position);
-					bool flag = isHookInPolygon(hooks[i], _vertices.ToArray());
+					bool flag = isHookInPolygon(hooks[i], screenVertices.ToArray());
 					if(flag){
 						if(hooks[i].GetComponent<Hook>().getScaleMass()){
 							polygon.GetComponent<Rigidbody2D>().useAutoMass = false;
