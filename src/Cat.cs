@@ -31,12 +31,12 @@ public class Cat : MonoBehaviour {
 
 		if (isWhiteCat) {
 			Object prefab = Resources.Load("effect/Prefab/Cat_White_Ani", typeof(GameObject));
-			GameObject tempBall = (GameObject)Instantiate(prefab, transform);
-			skeletonAnimation = tempBall.transform.Find ("ani_01").GetComponent<SkeletonAnimation> ();
+			GameObject animation = (GameObject)Instantiate(prefab, transform);
+			skeletonAnimation = animation.transform.Find ("ani_01").GetComponent<SkeletonAnimation> ();
 		} else {
 			Object prefab = Resources.Load("effect/Prefab/Cat_Yellow_Ani", typeof(GameObject));
-			GameObject tempBall = (GameObject)Instantiate(prefab, transform);
-			skeletonAnimation = tempBall.transform.Find ("ani_01").GetComponent<SkeletonAnimation> ();
+			GameObject animation = (GameObject)Instantiate(prefab, transform);
+			skeletonAnimation = animation.transform.Find ("ani_01").GetComponent<SkeletonAnimation> ();
 		}
 
 	}
@@ -59,10 +59,10 @@ public class Cat : MonoBehaviour {
 	{
 		if (collision2D.transform.tag == "waterBall") {
 			Object prefab = Resources.Load("effect/Prefab/Water_Blast_Ani_02", typeof(GameObject));
-			GameObject tempBall = (GameObject)Instantiate(prefab, transform);
+			GameObject blast = (GameObject)Instantiate(prefab, transform);
 			// Mirror the blast when the ball came from the right, so it faces the ball.
 			if (collision2D.transform.position.x > transform.position.x) {
-				tempBall.transform.localScale = new Vector3 (-1, 1, 1);
+				blast.transform.localScale = new Vector3 (-1, 1, 1);
 			}
 			// A static body no longer moves under physics.
 			transform.GetComponent<Rigidbody2D> ().bodyType = RigidbodyType2D.Static;
