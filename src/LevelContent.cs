@@ -22,7 +22,7 @@ public class LevelContent : MonoBehaviour
             {
                 // The grid is 3 columns by 10 rows, 235 apart across and 220 apart down. i = 4
                 // lands at (0, 790) and i = 29 at (235, -970).
-                Vector2 pos = new Vector2(235 * (i % 3) - 235, 1010 - (int)(i / 3) * 220);
+                Vector2 pos = new Vector2(235 * (i % 3) - 235, 1010 - (i / 3) * 220);
 
                 GameObject item = Instantiate(shopCarPrefab, pos, Quaternion.identity);
                 item.transform.SetParent(transform, false);
@@ -107,7 +107,7 @@ public class LevelContent : MonoBehaviour
             int index = GameData.Instance.curLevel - ((chapter - 1) * 30);
             // The row of the current level becomes a screen height. Index 7 is row 2, so y = 740.
             // A z of 100 is the depth in front of the camera.
-            Vector3 newPosition = Camera.main.ScreenToWorldPoint(new Vector3(0, 220 * (int)(index / 3) + 300, 100));
+            Vector3 newPosition = Camera.main.ScreenToWorldPoint(new Vector3(0, 220 * (index / 3) + 300, 100));
             // Only y changes. The world height of that screen point is added to the content's
             // position.
             curPosition.y = curPosition.y + newPosition.y;

@@ -25,16 +25,16 @@ public class LevelScene : MonoBehaviour {
 		float screenWidth = Screen.width;
 		// Extra height beyond a 720x1280 layout at the screen's width; 1080x2340 gives
 		// 2340/1.5-1280 = 280, 1080x1920 gives 0.
-		float offectHeight = screenHeight / (screenWidth / 720) - 1280;
+		float offsetHeight = screenHeight / (screenWidth / 720) - 1280;
 		Rect scrollRect = this.transform.Find ("Scroll View").GetComponent<RectTransform> ().rect;
-		this.transform.Find ("Scroll View").GetComponent<RectTransform> ().sizeDelta = new Vector2 (scrollRect.width,scrollRect.height + offectHeight);
+		this.transform.Find ("Scroll View").GetComponent<RectTransform> ().sizeDelta = new Vector2 (scrollRect.width,scrollRect.height + offsetHeight);
 		scrollRect = this.transform.Find ("Scroll View/Viewport/Content").GetComponent<RectTransform> ().rect;
-		this.transform.Find ("Scroll View/Viewport/Content").GetComponent<RectTransform> ().sizeDelta = new Vector2 (scrollRect.width,scrollRect.height + offectHeight);
+		this.transform.Find ("Scroll View/Viewport/Content").GetComponent<RectTransform> ().sizeDelta = new Vector2 (scrollRect.width,scrollRect.height + offsetHeight);
 		Transform content=this.transform.Find ("Scroll View/Viewport/Content");
 		// Chapters 1 to 7 each get the same extra height.
 		for(int i=1;i<8;i++){
 			scrollRect = content.Find ("chapter"+i+"/Scroll View").GetComponent<RectTransform> ().rect;
-			content.Find ("chapter"+i+"/Scroll View").GetComponent<RectTransform> ().sizeDelta = new Vector2 (scrollRect.width,scrollRect.height + offectHeight);
+			content.Find ("chapter"+i+"/Scroll View").GetComponent<RectTransform> ().sizeDelta = new Vector2 (scrollRect.width,scrollRect.height + offsetHeight);
 		}
 	}
 
@@ -147,7 +147,7 @@ public class LevelScene : MonoBehaviour {
 			startTime += Time.deltaTime;
 			// The lerp factor equals elapsed seconds, so the scroll eases toward the target and
 			// snaps onto it after one second.
-			float lerp = startTime * 1f;
+			float lerp = startTime;
 			rect.horizontalNormalizedPosition = Mathf.Lerp(rect.horizontalNormalizedPosition,targethorizontal,lerp);
 			if (lerp >= 1f)
 			{
