@@ -43,7 +43,7 @@ public class Movement1 : MonoBehaviour {
 		float distance = Camera.main.WorldToScreenPoint(gameObject.transform.position).z;
 		print(distance);
 		Vector3 worldPos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,distance));
-		transform.position = new Vector3(worldPos.x,worldPos.y,worldPos.z);
+		transform.position = worldPos;
 		print(transform.position);
 	}
 }

@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class logdata {
 
-	public string output1 = string.Empty;
+	public string output = string.Empty;
 	
-	public string stack1 = string.Empty;
+	public string stack = string.Empty;
 	
 	
-	public static logdata Init1(string o,string s)
+	public static logdata Init(string o,string s)
 	
 	{
-		return 	new logdata() { output1 = o,stack1 = s };
+		return 	new logdata() { output = o,stack = s };
 		
 	}
 	
@@ -18,15 +18,15 @@ public class logdata {
 	/// <summary>
 	/// GUILayout calls are only valid inside OnGUI, so call this from there.
 	/// </summary>
-	public void Show1()
+	public void Show()
 	
 	{
 		
 	
 		
-		GUILayout.Label(output1);
+		GUILayout.Label(output);
 		
-		GUILayout.Label(stack1);
+		GUILayout.Label(stack);
 		
 	}
 

@@ -27,7 +27,7 @@ public class throwhook1 : MonoBehaviour {
 			pos.y = destiny.y;
 
 
-			curHook = Instantiate (hook, pos, Quaternion.identity, this.transform.parent) as GameObject;
+			curHook = Instantiate (hook, pos, Quaternion.identity, this.transform.parent);
 
 			curHook.GetComponent<RopeScript1> ().destiny = destiny;
 

@@ -489,7 +489,7 @@ public class GameTests
     [Fact]
     public void LibraryCalls_LogLabels_TypeTest_AndTheUnlockAd()
     {
-        logdata.Init1("out", "stack").Show1();
+        logdata.Init("out", "stack").Show();
         Assert.Contains("out\nstack", output.ToString().Replace("\r", ""));
         Run("wait 3.1", "tap MainScene startGame", "wait 0.1", "tap GameUi pauseGame", "tap GameUi/PausePanel(Clone) gotoLevelScene", "wait 0.1");
         Run("tap " + Chapters + "chapter1/Scroll View showInterstitial3");
