@@ -200,7 +200,6 @@ public class DrawPolygon : MonoBehaviour
 				}
 			}
 		}
-		pos = new Vector3(pos.x, pos.y, 10);
 		// The self-crossing test starts once three vertices exist, since the fourth vertex's segment
 		// is the first that can cross an earlier one.
 		if(_vertices.Count > 2){
